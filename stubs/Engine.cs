@@ -241,5 +241,6 @@ namespace UnityEngine
         public static bool HasKey(string key) => _values.ContainsKey(key);
         public static int GetInt(string key) => _values.GetValueOrDefault(key);
         public static void SetInt(string key, int value) => _values[key] = value;
+        public static void DeleteAll() => _values.Clear();
     }
 }
