@@ -18,8 +18,10 @@ public static class Levels
         return gameObject;
     }
 
-    /// <summary>What both levels hold: the main camera with its music, analytics, the click sound,
-    /// the ad component and the UI root, which is returned.</summary>
+    /// <summary>
+    /// What both levels hold: the main camera with its music, analytics, the click sound, the ad
+    /// component and the UI root, which is returned.
+    /// </summary>
     private static Transform Common()
     {
         GameObject camera = Make("Main Camera", null, "MainCamera");

@@ -44,8 +44,6 @@ public static class Program
         float seconds;
         int number;
         object[] arguments = words.Length == 2 && int.TryParse(words[1], out number) ? new object[] { number } : new object[0];
-        MonoBehaviour script = Engine.scene.Where(o => o.activeInHierarchy).SelectMany(o => o.components).OfType<MonoBehaviour>()
-            .FirstOrDefault(s => words.Length == arguments.Length + 1 && Method(s, name, arguments) != null);
         try
         {
             if (words.Length == 1 && name == "esc")
@@ -57,12 +55,7 @@ public static class Program
             {
                 Engine.Run(seconds);
             }
-            else if (script)
-            {
-                Engine.Frame();
-                Method(script, name, arguments).Invoke(script, BindingFlags.DoNotWrapExceptions, null, arguments, null);
-            }
-            else
+            else if (words.Length != arguments.Length + 1 || !Call(name, arguments))
             {
                 Console.WriteLine("Cannot take \"" + line + "\": type esc, wait S, or a live script's method with an optional whole number.");
                 return;
@@ -76,11 +69,23 @@ public static class Program
         Show();
     }
 
-    /// <summary>The script's own public method of that name taking those arguments, if it has one.</summary>
-    private static MethodInfo Method(MonoBehaviour script, string name, object[] arguments)
+    /// <summary>
+    /// Finds the first live script with its own public method of that name taking those arguments,
+    /// runs a frame and calls it; false where no script has one.
+    /// </summary>
+    private static bool Call(string name, object[] arguments)
     {
-        MethodInfo method = script.GetType().GetMethod(name, BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly, arguments.Select(a => a.GetType()).ToArray());
-        return method == null || method.IsSpecialName ? null : method;
+        foreach (MonoBehaviour script in Engine.scene.Where(o => o.activeInHierarchy).SelectMany(o => o.components).OfType<MonoBehaviour>())
+        {
+            MethodInfo method = script.GetType().GetMethod(name, BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly, arguments.Select(a => a.GetType()).ToArray());
+            if (method != null && !method.IsSpecialName)
+            {
+                Engine.Frame();
+                method.Invoke(script, BindingFlags.DoNotWrapExceptions, null, arguments, null);
+                return true;
+            }
+        }
+        return false;
     }
 
     private static void Show()
@@ -92,8 +97,10 @@ public static class Program
         }
     }
 
-    /// <summary>An active object and its active children, with the power meter's value, whether the
-    /// cue is shown and the ball's speed.</summary>
+    /// <summary>
+    /// An active object and its active children, with the power meter's value, whether the cue is
+    /// shown and the ball's speed.
+    /// </summary>
     private static void Show(Transform transform, string indent)
     {
         if (!transform.gameObject.activeSelf)
