@@ -2,8 +2,8 @@ using UnityEngine;
 using System.Collections;
 
 /// <summary>
-/// Pause-menu buttons. Each press plays the click sound, clears the shared pause flag and, after a
-/// short real-time delay, resumes, reloads the level or returns to the main menu.
+/// Pause-menu buttons. Each press plays the click sound and, after a short real-time delay, resumes,
+/// reloads the level or returns to the main menu, then clears the shared pause flag.
 /// </summary>
 public class CommanScripts : MonoBehaviour
 {
@@ -87,9 +87,9 @@ public class CommanScripts : MonoBehaviour
     private IEnumerator BehaveAccordingToNature(int temp)
     {
         Play_ClickBtn();
-        // The flag is cleared before the delay so the gameplay controller's Escape handler can
-        // open a new pause menu right away.
-        GamePlay_UIController.isPaused = false;
+        // The flag stays set through the delay so the gameplay controller's Escape handler opens
+        // no second pause menu over this one or the loading screen; it is cleared at the end.
+        GamePlay_UIController.isPaused = true;
         if (temp == 1)
         {
             yield return new WaitForSeconds(0.3f);
@@ -113,6 +113,7 @@ public class CommanScripts : MonoBehaviour
             Time.timeScale = 1;
             Application.LoadLevel("New_mainMenu");
         }
+        GamePlay_UIController.isPaused = false;
     }
     /// <summary>
     /// Parents the loading screen under the UIRoot-tagged object with unit scale and a zero offset,

@@ -195,10 +195,10 @@ public class JobTests
     {
         Game(false);
         Type("PauseBtnPressed");
-        Assert.StartsWith("Sound: SoundManager plays", Type("ResumeButtonPressed", "wait 0.28"));
-        Assert.False(GamePlay_UIController.isPaused);
+        Assert.StartsWith("Sound: SoundManager plays", Type("ResumeButtonPressed", "esc", "wait 0.26"));
         Assert.Equal("HUD PauseMenu(Clone)", Screens());
         Type("wait 0.02");
+        Assert.False(GamePlay_UIController.isPaused);
         Assert.Equal(1f, Time.timeScale);
         Assert.Equal("HUD", Screens());
     }
@@ -211,7 +211,7 @@ public class JobTests
     {
         Game(false);
         Type(menu);
-        string output = Type(button, "wait 0.28");
+        string output = Type(button, "esc", "wait 0.26");
         Assert.Contains("Ads: interstitial shown", output);
         Assert.Contains(Screen + screen, output);
         Assert.EndsWith("LoadingScreen(Clone)", Screens());
