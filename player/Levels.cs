@@ -38,7 +38,7 @@ public static class Levels
     private static void MainMenu()
     {
         Transform root = Common();
-        GameObject mainMenu = Object.Instantiate(Resources.Load("UI/MainMenu"), new Vector3(0f, 0f, 0f), Quaternion.Euler(0f, 0f, 0f)) as GameObject;
+        GameObject mainMenu = Object.Instantiate(Resources.Load("UI/MainMenu"), Vector3.zero, Quaternion.identity) as GameObject;
         mainMenu.transform.parent = root;
         Make("Share").AddComponent<Share>();
     }

@@ -121,10 +121,10 @@ public class CommanScripts : MonoBehaviour
     /// </summary>
     private void LoadLoadingScreen()
     {
-        GameObject LoadingScreen = Instantiate(Resources.Load("UI/LoadingScreen"), new Vector3(0f, 0f, 0f), Quaternion.Euler(0f, 0f, 0f)) as GameObject;
+        GameObject LoadingScreen = Instantiate(Resources.Load("UI/LoadingScreen"), Vector3.zero, Quaternion.identity) as GameObject;
         LoadingScreen.transform.parent = GameObject.FindGameObjectWithTag("UIRoot").transform;
-        LoadingScreen.transform.localScale = new Vector3(1f, 1f, 1f);
-        LoadingScreen.transform.localPosition = new Vector3(0f, 0f, 0f);
+        LoadingScreen.transform.localScale = Vector3.one;
+        LoadingScreen.transform.localPosition = Vector3.zero;
     }
     private void Play_ClickBtn()
     {

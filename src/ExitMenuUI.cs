@@ -79,10 +79,10 @@ public class ExitMenuUI : MonoBehaviour
         }
         if (temp == 2)
         {
-            GameObject mainMenu = Instantiate(Resources.Load("UI/MainMenu"), new Vector3(0f, 0f, 0f), Quaternion.Euler(0f, 0f, 0f)) as GameObject;
+            GameObject mainMenu = Instantiate(Resources.Load("UI/MainMenu"), Vector3.zero, Quaternion.identity) as GameObject;
             mainMenu.transform.parent = GameObject.FindGameObjectWithTag("UIRoot").transform;
-            mainMenu.transform.localScale = new Vector3(1f, 1f, 1f);
-            mainMenu.transform.localPosition = new Vector3(0f, 0f, 0f);
+            mainMenu.transform.localScale = Vector3.one;
+            mainMenu.transform.localPosition = Vector3.zero;
             // This dialog is destroyed after the main menu exists, so the UI root is never left
             // empty.
             Destroy(this.gameObject);

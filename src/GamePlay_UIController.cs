@@ -111,10 +111,10 @@ public class GamePlay_UIController : MonoBehaviour
     public void PauseBtnPressed()
     {
         isPaused = true;
-        GameObject PauseMenu = Instantiate(Resources.Load("UI/PauseMenu"), new Vector3(0f, 0f, 0f), Quaternion.Euler(0f, 0f, 0f)) as GameObject;
+        GameObject PauseMenu = Instantiate(Resources.Load("UI/PauseMenu"), Vector3.zero, Quaternion.identity) as GameObject;
         PauseMenu.transform.parent = FindObjectOfType<UIRoot>().gameObject.transform;
-        PauseMenu.transform.localPosition = new Vector3(0f, 0f, 0f);
-        PauseMenu.transform.localScale = new Vector3(1f, 1f, 1f);
+        PauseMenu.transform.localPosition = Vector3.zero;
+        PauseMenu.transform.localScale = Vector3.one;
         if (ref_GoogleAnalyticsV4 == null)
         {
             ref_GoogleAnalyticsV4 = GameObject.FindGameObjectWithTag("GoogleAnalytics").GetComponent<GoogleAnalyticsV4>();
@@ -186,21 +186,21 @@ public class GamePlay_UIController : MonoBehaviour
 
     public void FoulPopUp()
     {
-        GameObject FoulPopUp = Instantiate(Resources.Load("UI/FoulPopUp"), new Vector3(0f, 0f, 0f), Quaternion.Euler(0f, 0f, 0f)) as GameObject;
+        GameObject FoulPopUp = Instantiate(Resources.Load("UI/FoulPopUp"), Vector3.zero, Quaternion.identity) as GameObject;
         FoulPopUp.transform.parent = FindObjectOfType<UIRoot>().gameObject.transform;
         // Only the second localPosition takes effect; the pop-up ends centred.
         FoulPopUp.transform.localPosition = new Vector3(0f, 52.67f, 0f);
-        FoulPopUp.transform.localPosition = new Vector3(0f, 0f, 0f);
-        FoulPopUp.transform.localScale = new Vector3(1f, 1f, 1f);
+        FoulPopUp.transform.localPosition = Vector3.zero;
+        FoulPopUp.transform.localScale = Vector3.one;
     }
 
     public void BallInHandPopUp()
     {
-        GameObject BallsInHandPopUpUI = Instantiate(Resources.Load("UI/BallsInHandPopUp"), new Vector3(0f, 0f, 0f), Quaternion.Euler(0f, 0f, 0f)) as GameObject;
+        GameObject BallsInHandPopUpUI = Instantiate(Resources.Load("UI/BallsInHandPopUp"), Vector3.zero, Quaternion.identity) as GameObject;
         BallsInHandPopUpUI.transform.parent = FindObjectOfType<UIRoot>().gameObject.transform;
         BallsInHandPopUpUI.transform.localPosition = new Vector3(0f, -30.76f, 0f);
-        BallsInHandPopUpUI.transform.localPosition = new Vector3(0f, 0f, 0f);
-        BallsInHandPopUpUI.transform.localScale = new Vector3(1f, 1f, 1f);
+        BallsInHandPopUpUI.transform.localPosition = Vector3.zero;
+        BallsInHandPopUpUI.transform.localScale = Vector3.one;
     }
     public void WiningPlayerStatus(int playerWins)
     {
@@ -211,9 +211,9 @@ public class GamePlay_UIController : MonoBehaviour
             Invoke("GameOverUI", 1.32f);
             return;
         }
-        GameObject winningStatus = Instantiate(Resources.Load("UI/WiningStatus"), new Vector3(0f, 0f, 0f), Quaternion.Euler(0f, 0f, 0f)) as GameObject;
+        GameObject winningStatus = Instantiate(Resources.Load("UI/WiningStatus"), Vector3.zero, Quaternion.identity) as GameObject;
         winningStatus.transform.parent = FindObjectOfType<UIRoot>().gameObject.transform;
-        winningStatus.transform.localPosition = new Vector3(0f, 0f, 0f);
+        winningStatus.transform.localPosition = Vector3.zero;
         winningStatus.transform.localScale = new Vector3(0.1749716f, 0.1749716f, 0.1749716f);
         winningStatus.GetComponent<WinningStatus>().DisplayPlayerWinnings(playerWins);
         // The banner is destroyed at 1.25 s, just before the game-over menu appears at 1.32 s.
@@ -223,10 +223,10 @@ public class GamePlay_UIController : MonoBehaviour
     }
     public void GameOverUI()
     {
-        GameObject GameOverMenu = Instantiate(Resources.Load("UI/GameOverMenu"), new Vector3(0f, 0f, 0f), Quaternion.Euler(0f, 0f, 0f)) as GameObject;
+        GameObject GameOverMenu = Instantiate(Resources.Load("UI/GameOverMenu"), Vector3.zero, Quaternion.identity) as GameObject;
         GameOverMenu.transform.parent = FindObjectOfType<UIRoot>().gameObject.transform;
-        GameOverMenu.transform.localPosition = new Vector3(0f, 0f, 0f);
-        GameOverMenu.transform.localScale = new Vector3(1f, 1f, 1f);
+        GameOverMenu.transform.localPosition = Vector3.zero;
+        GameOverMenu.transform.localScale = Vector3.one;
         if (ref_GoogleAnalyticsV4 == null)
         {
             ref_GoogleAnalyticsV4 = GameObject.FindGameObjectWithTag("GoogleAnalytics").GetComponent<GoogleAnalyticsV4>();
@@ -296,10 +296,10 @@ public class GamePlay_UIController : MonoBehaviour
                 return;
             }
             isPaused = true;
-            GameObject PauseMenu = Instantiate(Resources.Load("UI/PauseMenu"), new Vector3(0f, 0f, 0f), Quaternion.Euler(0f, 0f, 0f)) as GameObject;
+            GameObject PauseMenu = Instantiate(Resources.Load("UI/PauseMenu"), Vector3.zero, Quaternion.identity) as GameObject;
             PauseMenu.transform.parent = FindObjectOfType<UIRoot>().gameObject.transform;
-            PauseMenu.transform.localPosition = new Vector3(0f, 0f, 0f);
-            PauseMenu.transform.localScale = new Vector3(1f, 1f, 1f);
+            PauseMenu.transform.localPosition = Vector3.zero;
+            PauseMenu.transform.localScale = Vector3.one;
             if (ref_GoogleAnalyticsV4 == null)
             {
                 ref_GoogleAnalyticsV4 = GameObject.FindGameObjectWithTag("GoogleAnalytics").GetComponent<GoogleAnalyticsV4>();

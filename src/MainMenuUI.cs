@@ -159,10 +159,10 @@ public class MainMenuUI : MonoBehaviour
         if (temp == 1)
         {
             yield return new WaitForSeconds(0.2f);
-            GameObject modeSelection = Instantiate(Resources.Load("UI/ModeSelection"), new Vector3(0f, 0f, 0f), Quaternion.Euler(0f, 0f, 0f)) as GameObject;
+            GameObject modeSelection = Instantiate(Resources.Load("UI/ModeSelection"), Vector3.zero, Quaternion.identity) as GameObject;
             modeSelection.transform.parent = GameObject.FindGameObjectWithTag("UIRoot").transform;
-            modeSelection.transform.localScale = new Vector3(1f, 1f, 1f);
-            modeSelection.transform.localPosition = new Vector3(0f, 0f, 0f);
+            modeSelection.transform.localScale = Vector3.one;
+            modeSelection.transform.localPosition = Vector3.zero;
             // Destroying this menu also stops this coroutine, so nothing after it in the same case
             // runs.
             Destroy(this.gameObject);
@@ -171,20 +171,20 @@ public class MainMenuUI : MonoBehaviour
         if (temp == 2)
         {
             yield return new WaitForSeconds(0.2f);
-            GameObject settingsmenu = Instantiate(Resources.Load("UI/SettingMenu"), new Vector3(0f, 0f, 0f), Quaternion.Euler(0f, 0f, 0f)) as GameObject;
+            GameObject settingsmenu = Instantiate(Resources.Load("UI/SettingMenu"), Vector3.zero, Quaternion.identity) as GameObject;
             settingsmenu.transform.parent = GameObject.FindGameObjectWithTag("UIRoot").transform;
-            settingsmenu.transform.localScale = new Vector3(1f, 1f, 1f);
-            settingsmenu.transform.localPosition = new Vector3(0f, 0f, 0f);
+            settingsmenu.transform.localScale = Vector3.one;
+            settingsmenu.transform.localPosition = Vector3.zero;
             Destroy(this.gameObject);
             Resources.UnloadUnusedAssets();
         }
         if (temp == 3)
         {
             yield return new WaitForSeconds(0.2f);
-            GameObject exitMenu = Instantiate(Resources.Load("UI/ExitMenu"), new Vector3(0f, 0f, 0f), Quaternion.Euler(0f, 0f, 0f)) as GameObject;
+            GameObject exitMenu = Instantiate(Resources.Load("UI/ExitMenu"), Vector3.zero, Quaternion.identity) as GameObject;
             exitMenu.transform.parent = GameObject.FindGameObjectWithTag("UIRoot").transform;
-            exitMenu.transform.localScale = new Vector3(1f, 1f, 1f);
-            exitMenu.transform.localPosition = new Vector3(0f, 0f, 0f);
+            exitMenu.transform.localScale = Vector3.one;
+            exitMenu.transform.localPosition = Vector3.zero;
             Destroy(this.gameObject);
             Resources.UnloadUnusedAssets();
         }

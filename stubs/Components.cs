@@ -12,7 +12,7 @@ namespace UnityEngine
         private Transform _parent;
 
         public Vector3 localPosition;
-        public Vector3 localScale = new Vector3(1f, 1f, 1f);
+        public Vector3 localScale = Vector3.one;
 
         /// <summary>Setting the parent keeps the world position, as in Unity.</summary>
         public Transform parent
@@ -71,13 +71,16 @@ namespace UnityEngine
         {
             transform.position = transform.position + velocity * deltaTime;
             velocity = velocity * Math.Max(0f, 1f - deltaTime);
-            velocity = velocity.magnitude < 0.05f ? new Vector3(0f, 0f, 0f) : velocity;
+            velocity = velocity.magnitude < 0.05f ? Vector3.zero : velocity;
         }
     }
 
     public struct Vector3
     {
         public float x, y, z;
+
+        public static Vector3 zero => new Vector3(0f, 0f, 0f);
+        public static Vector3 one => new Vector3(1f, 1f, 1f);
 
         public Vector3(float x, float y, float z)
         {
@@ -96,9 +99,7 @@ namespace UnityEngine
 
     public struct Quaternion
     {
-        public Vector3 eulerAngles;
-
-        public static Quaternion Euler(float x, float y, float z) => new Quaternion { eulerAngles = new Vector3(x, y, z) };
+        public static Quaternion identity => new Quaternion();
     }
 
     public static class Mathf
