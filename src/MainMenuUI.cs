@@ -32,7 +32,7 @@ public class MainMenuUI : MonoBehaviour
             PlayerPrefs.SetInt("Sound", 1);
         }
         // The stored 0 or 1 is used directly as the main camera's music volume.
-        Camera.main.audio.volume = (float)PlayerPrefs.GetInt("Music");
+        Camera.main.audio.volume = PlayerPrefs.GetInt("Music");
         if (ref_GoogleAnalyticsV4 == null)
         {
             ref_GoogleAnalyticsV4 = GameObject.FindGameObjectWithTag("GoogleAnalytics").GetComponent<GoogleAnalyticsV4>();
