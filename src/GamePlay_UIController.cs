@@ -58,16 +58,16 @@ public class GamePlay_UIController : MonoBehaviour
     /// <summary>
     /// Starts the scale tween on one ball icon and hides that icon after one second.
     /// </summary>
-    public void DispalyBarBallsController(int temp)
+    public void DispalyBarBallsController(int ballNumber)
     {
-        _displayBalls[temp].GetComponent<TweenScale>().enabled = true;
-        StartCoroutine(BarBallsHider(temp));
+        _displayBalls[ballNumber].GetComponent<TweenScale>().enabled = true;
+        StartCoroutine(BarBallsHider(ballNumber));
     }
 
-    IEnumerator BarBallsHider(int temp)
+    IEnumerator BarBallsHider(int ballNumber)
     {
         yield return new WaitForSeconds(1f);
-        _displayBalls[temp].gameObject.SetActive(false);
+        _displayBalls[ballNumber].gameObject.SetActive(false);
     }
     /// <summary>
     /// Slot 0 is skipped here too, so it is never shown again.
