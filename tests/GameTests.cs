@@ -8,8 +8,8 @@ using Xunit;
 // The engine's state is static, so the tests run one at a time.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-/// <summary>Each job, typed into the player as a player would type it.</summary>
-public class JobTests
+/// <summary>Each of the game's flows, typed into the player as a player would type it.</summary>
+public class GameTests
 {
     private const string Screen = "Analytics: screen Real Snooker Pool 8 Ball Pro ";
 
